@@ -60,6 +60,7 @@ public class BossStateController : MonoBehaviour
             {
                 cardGameRoot.SetActive(true); // 有卡片
             }
+            GameStateManager.Instance.AddState(GameState.card_fllping);
 
             // 🎴 关键：等翻卡结束
             var manager = FindObjectOfType<MaskManager>();
@@ -79,6 +80,7 @@ public class BossStateController : MonoBehaviour
             {
                 cardGameRoot.SetActive(false); // 卡片消失
             }
+            GameStateManager.Instance.SetState(GameState.InGame);
 
             // ⏱ 再等5秒
             yield return new WaitForSeconds(maskChangeInterval);

@@ -52,11 +52,9 @@ public class IntroDialogue : MonoBehaviour
             Destroy(audioObj, sentenceEndSound.length);
         }
 
-        // After the first sentence the text stops here and does not advance.
         if (firstLoad)
         {
             firstLoad = false;
-            yield break; // 第一次不触发 NextDialogue
         }
 
         // 自动进入下一句

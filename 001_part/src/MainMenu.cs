@@ -34,6 +34,7 @@ public class MainMenu : MonoBehaviour
 	public void RestartGame()
 	{
 		Debug.Log("RESTART BUTTON CLICKED");
+		Time.timeScale = 1;
 
 		SceneManager.LoadSceneAsync(1);
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 using System.Collections.Generic; 
 

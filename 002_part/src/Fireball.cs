@@ -12,10 +12,10 @@ public class Fireball : MonoBehaviour
     private Vector2 direction; // Direction of the fireball
     private SpriteRenderer spriteRenderer;
 
-    void Start()
+    void Awake()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
-        // SetSize can run before Start; both write the same scale from the size field.
+        // SetSize runs after Awake; both write the same scale from the size field.
         transform.localScale = new Vector3(size, size, 1);
     }
 

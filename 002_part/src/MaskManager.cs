@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum MaskType { Joy, Anger, Sorrow, Love, Fear }
-
 /// <summary>
 /// Keeps exactly one mask object active and owns the Love card-game mode.
 /// </summary>
