@@ -29,13 +29,13 @@ namespace UnityHost
             {
                 if (!Command(w)) Console.WriteLine("Unknown command: " + line);
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
-            {
-                Console.WriteLine("Cannot do '" + line + "': " + e.Message);
-            }
             catch (TargetInvocationException e)
             {
                 Engine.Report(e.InnerException);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Cannot do '" + line + "': " + e.Message);
             }
         }
 
