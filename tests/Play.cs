@@ -63,6 +63,18 @@ public static class Play
         foreach (string command in commands) CommandPlayer.Do(command);
     }
 
+    /// <summary>Runs that many frames, one at a time, and reads a value after each.</summary>
+    public static List<T> Sample<T>(int frames, Func<T> read)
+    {
+        var values = new List<T>();
+        for (int i = 0; i < frames; i++)
+        {
+            Do("wait 0.0167");
+            values.Add(read());
+        }
+        return values;
+    }
+
     public static GameObject Obj(string name) => Engine.Find(name);
 
     public static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();

@@ -117,14 +117,9 @@ public class Part001Tests
     {
         Fight();
         Transform boss = Obj("Boss").transform;
-        var xs = new List<float>();
-        var ys = new List<float>();
-        for (int i = 0; i < 150; i++)
-        {
-            Do("wait 0.0167");
-            xs.Add(boss.position.x);
-            ys.Add(boss.position.y);
-        }
+        List<Vector3> patrol = Sample(150, () => boss.position);
+        List<float> xs = patrol.Select(p => p.x).ToList();
+        List<float> ys = patrol.Select(p => p.y).ToList();
         Assert.InRange(xs[59] - xs[0], 1.9f, 2.1f);
         Assert.InRange(xs.Max(), 3f, 3.1f);
         Assert.True(xs[149] < xs.Max());
@@ -132,12 +127,7 @@ public class Part001Tests
         Assert.InRange(ys.Min(), 1.45f, 1.55f);
 
         Do("call Boss BossMove.Freeze 2");
-        ys.Clear();
-        for (int i = 0; i < 60; i++)
-        {
-            Do("wait 0.0167");
-            ys.Add(boss.position.y);
-        }
+        ys = Sample(60, () => boss.position.y);
         Assert.Equal(new Vector3(1.5f, 1.5f, 1), boss.localScale);
         Assert.InRange(ys.Max() - ys.Min(), 1.9f, 2.1f);
         Do("wait 1.1");
@@ -273,12 +263,7 @@ public class Part001Tests
     {
         Fight("wait 0.3");
         Get<PostProcessVolume>("Player").profile.TryGetSettings(out ColorGrading grading);
-        var saturations = new List<float>();
-        for (int i = 0; i < 30; i++)
-        {
-            Do("wait 0.0167");
-            saturations.Add(grading.saturation.value);
-        }
+        List<float> saturations = Sample(30, () => grading.saturation.value);
         Assert.True(Get<PostProcessVolume>("Player").enabled);
         Assert.Equal(Color.red, grading.colorFilter.value);
         Assert.InRange(saturations.Min(), 0f, 40f);
@@ -290,12 +275,7 @@ public class Part001Tests
 
         Do("press Card0", "press Card2", "wait 1.5");
         Obj("Player").transform.position += new Vector3(1, 0, 0);
-        saturations.Clear();
-        for (int i = 0; i < 90; i++)
-        {
-            Do("wait 0.0167");
-            saturations.Add(grading.saturation.value);
-        }
+        saturations = Sample(90, () => grading.saturation.value);
         Assert.True(saturations.Max() > 60f || saturations.Min() < 0f);
         Assert.Equal(Color.red, grading.colorFilter.value);
     }

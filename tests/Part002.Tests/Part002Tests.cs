@@ -16,17 +16,6 @@ public class Part002Tests
 
     static Vector3 Position(string name) => Obj(name).transform.position;
 
-    static List<Vector3> Track(string name, int frames)
-    {
-        var positions = new List<Vector3>();
-        for (int i = 0; i < frames; i++)
-        {
-            Do("wait 0.0167");
-            positions.Add(Position(name));
-        }
-        return positions;
-    }
-
     [Fact]
     public void MenuButtonsLoadTheirScenesQuitEndsTheRunAndRestartGoesBackToTheMenu()
     {
@@ -155,14 +144,14 @@ public class Part002Tests
         Fight("wait 0.5");
         Assert.Equal(new Vector3(0, 2, 0), Position("Boss"));
         Do("call Boss MaskManager.SwitchMask Anger");
-        List<Vector3> angry = Track("Boss", 60);
+        List<Vector3> angry = Sample(60, () => Position("Boss"));
         Assert.True(angry.All(p => p.x >= -2f && p.x <= 0f && p.y == 3f));
         Assert.Equal(new Vector3(2, 2, 1), Obj("Boss").transform.localScale);
 
         Do("call Boss MaskManager.SwitchMask Sorrow");
-        List<Vector3> sorrow = Track("Boss", 90);
+        List<Vector3> sorrow = Sample(90, () => Position("Boss"));
         Do("call Boss MaskManager.SwitchMask Fear");
-        List<Vector3> fear = Track("Boss", 90);
+        List<Vector3> fear = Sample(90, () => Position("Boss"));
         Assert.Equal(Vector3.one, Obj("Boss").transform.localScale);
         Assert.True(sorrow.Concat(fear).All(p => p.x >= -5f && p.x <= 5f && p.y == 2f));
         Assert.InRange(Math.Abs(sorrow[89].x - sorrow[88].x), 0.04f, 0.043f);
@@ -368,12 +357,7 @@ public class Part002Tests
         Fight("wait 9.8");
         Get<PostProcessVolume>("Player").profile.TryGetSettings(out Vignette vignette);
         Assert.Equal(0f, vignette.intensity.value);
-        var flash = new List<float>();
-        for (int i = 0; i < 170; i++)
-        {
-            Do("wait 0.0167");
-            flash.Add(vignette.intensity.value);
-        }
+        List<float> flash = Sample(170, () => vignette.intensity.value);
         Assert.InRange(flash.Max(), 0.45f, 0.5f);
         Assert.InRange(flash.Min(), 0f, 0.1f);
         Do("wait 1");
