@@ -151,6 +151,8 @@ public static class Scenes
         bigAttack.bigAttackButton = MakeButton("BigAttackButton", null);
 #if PART001
         bigAttack.attackDamage = 20;
+        playerHealth.healthSlider.maxValue = playerHealth.maxHP;
+        playerHealth.healthSlider.value = playerHealth.maxHP;
         bigAttack.bigAttackButton.onClick.AddListener(bigAttack.PerformBigAttack);
         GameObject resultPanel = Make("ResultPanel");
         MakeButton("RestartButton", resultPanel.AddComponent<MainMenu>().RestartGame, resultPanel);

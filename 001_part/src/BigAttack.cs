@@ -62,7 +62,9 @@ public class BigAttack : MonoBehaviour
             Destroy(effect, 1f);
         }
 
-        yield return new WaitForSeconds(0.5f);
+        // The dash from step 3 lasts 1.3 s and sets the position each frame, so the rebound waits
+        // for it to end.
+        yield return new WaitForSeconds(1.2f);
 
         // 🔥 5. 回弹
         bossMove.transform.position += new Vector3(1f, 1.5f, 0);

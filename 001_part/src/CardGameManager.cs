@@ -13,6 +13,11 @@ public class CardGameManager : MonoBehaviour
         firstCard = null;      // 🔥 必须清空
         secondCard = null;     // 🔥 必须清空
         canFlip = true;        // 🔥 防止锁死
+
+        foreach (Card card in GetComponentsInChildren<Card>(true))
+        {
+            card.ResetCard();
+        }
     }
 
     public bool CanFlip()
@@ -99,18 +104,16 @@ public class CardGameManager : MonoBehaviour
 
         firstCard = null;
         secondCard = null;
-        // canFlip is true again at this point, so the CanFlip checks below always pass whenever a
-        // MaskManager with a card manager exists.
         canFlip = true; // 这里只解锁 ✅
 
         MaskManager manager = FindObjectOfType<MaskManager>();
 
-        // OnAllMatched therefore fires after every checked pair, matched or not.
         if (manager != null && manager.cardGameManager.CanFlip())
         {
             MaskManager maskManager = FindObjectOfType<MaskManager>();
 
-            if (maskManager != null && maskManager.cardGameManager.CanFlip())
+            // Fires only once every card, hidden ones too, is matched.
+            if (maskManager != null && Array.TrueForAll(GetComponentsInChildren<Card>(true), c => c.IsMatched()))
             {
                 Debug.Log("全部匹配成功，准备切换带刀面具");
 

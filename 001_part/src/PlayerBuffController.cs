@@ -14,6 +14,8 @@ public class PlayerBuffController : MonoBehaviour
     public float invincibleDuration = 10f;
     public float attackBuffDuration = 10f;
     public float attackMultiplier = 1f;
+    public bool isInvincible = false;
+    private Coroutine attackBuffCoroutine;
 
     public void Heal(int amount)
     {
@@ -27,12 +29,17 @@ public class PlayerBuffController : MonoBehaviour
 
     public void GiveInvincible()
     {
-        StartCoroutine(InvincibleCoroutine());
+        // A repeat call while invincible is ignored, not extended.
+        if (!isInvincible)
+            StartCoroutine(InvincibleCoroutine());
     }
 
     public void GiveAttackBuff()
     {
-        StartCoroutine(AttackBuffCoroutine());
+        // A new buff replaces the running one, so its full duration counts.
+        if (attackBuffCoroutine != null)
+            StopCoroutine(attackBuffCoroutine);
+        attackBuffCoroutine = StartCoroutine(AttackBuffCoroutine());
     }
 
     /// <summary>
@@ -66,21 +73,19 @@ public class PlayerBuffController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only logs at start and end; it changes no state.
+    /// PlayerHealth takes no damage while this runs.
     /// </summary>
     IEnumerator InvincibleCoroutine()
     {
+        isInvincible = true;
         Debug.Log("Invincible Start!");
 
         yield return new WaitForSeconds(invincibleDuration);
 
+        isInvincible = false;
         Debug.Log("Invincible End!");
     }
 
-    /// <summary>
-    /// Overlapping buffs each reset the multiplier when they end, so the first to finish ends the
-    /// boost early.
-    /// </summary>
     IEnumerator AttackBuffCoroutine()
     {
         Debug.Log("Attack Buff Start!");

@@ -11,11 +11,10 @@ public class PlayerHealth : MonoBehaviour
 
     public void TakeDamage(int damage)
     {
-        // Returns whenever the controller exists, whether or not invincibility is active.
         PlayerBuffController buffController = GetComponent<PlayerBuffController>();
 
         // 🔥 无敌状态不扣血
-        if (buffController != null)
+        if (buffController != null && buffController.isInvincible)
         {
             return;
         }

@@ -34,6 +34,8 @@ public class MaskManager : MonoBehaviour
         loveMask.SetActive(false);
         fearMask.SetActive(false);
 
+        // Leaving Love, or entering it again, ends the running card game first.
+        if (currentMask == MaskType.Love) ExitLoveMode();
         currentMask = newMask;
 
         if (newMask == MaskType.Joy) joyMask.SetActive(true);

@@ -18,6 +18,7 @@ public class PlayerBuffController : MonoBehaviour
     public float attackMultiplier = 1.5f;
 
     private bool isInvincible = false;
+    private Coroutine attackBuffRoutine;
 
     void Start()
     {
@@ -40,9 +41,11 @@ public class PlayerBuffController : MonoBehaviour
 
     public void GiveAttackBuff()
     {
-        // Each call starts its own timer. The value stays baseAttack × attackMultiplier (10 × 1.5
-        // = 15), and the first timer to end restores baseAttack.
-        StartCoroutine(AttackBuffRoutine());
+        // A new buff replaces the running one's timer. The value stays baseAttack × attackMultiplier
+        // (10 × 1.5 = 15) until the last buff ends.
+        if (attackBuffRoutine != null)
+            StopCoroutine(attackBuffRoutine);
+        attackBuffRoutine = StartCoroutine(AttackBuffRoutine());
     }
 
     IEnumerator InvincibleRoutine()

@@ -57,29 +57,22 @@ public class PlayerMovement : MonoBehaviour
 
     void Move()
     {
-        // While slowed, no input is read and velocity is left as it was.
-        if (!isSlowed)
-        {
-            float move = Input.GetAxis("Horizontal");
-            rb.velocity = new Vector2(move * moveSpeed, rb.velocity.y);
+        // Input is read at moveSpeed, which a boss contact lowers to slowedMoveSpeed.
+        float move = Input.GetAxis("Horizontal");
+        rb.velocity = new Vector2(move * moveSpeed, rb.velocity.y);
 
-            if (move > 0)
-            {
-                spriteRenderer.flipX = false;
-            }
-            else if (move < 0)
-            {
-                spriteRenderer.flipX = true;
-            }
-
-            float clampedX = Mathf.Clamp(transform.position.x, minX, maxX);
-            transform.position = new Vector3(clampedX, transform.position.y, transform.position.z);
-            animator.SetFloat("Speed", Mathf.Abs(move));
-        }
-        else
+        if (move > 0)
         {
-            animator.SetFloat("Speed", 0f);
+            spriteRenderer.flipX = false;
         }
+        else if (move < 0)
+        {
+            spriteRenderer.flipX = true;
+        }
+
+        float clampedX = Mathf.Clamp(transform.position.x, minX, maxX);
+        transform.position = new Vector3(clampedX, transform.position.y, transform.position.z);
+        animator.SetFloat("Speed", Mathf.Abs(move));
     }
 
     void Jump()

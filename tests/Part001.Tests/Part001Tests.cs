@@ -60,13 +60,17 @@ public class Part001Tests
         Assert.Contains("ResetGame", Log);
         Assert.Equal(GameState.card_fllping, GameStateManager.Instance.CurrentState);
 
-        Do("press Card0", "press Card2", "wait 0.1");
+        Do("press Card0", "press Card1", "wait 0.1");
         Assert.True(Active("AngerMask"));
         Assert.False(Active("CardRoot"));
         Assert.Equal(GameState.InGame, GameStateManager.Instance.CurrentState);
 
         Do("wait 5");
         Assert.True(Active("JoyMask"));
+        Do("wait 1.1");
+        Assert.True(Active("CardRoot"));
+        Assert.False(FaceUp("Card0"));
+        Assert.True(Get<Button>("Card0").interactable);
     }
 
     [Fact]
@@ -86,6 +90,9 @@ public class Part001Tests
         Do("wait 1.1");
         Assert.True(FaceUp("Card0") && FaceUp("Card1"));
         Assert.False(Get<Button>("Card0").interactable || Get<Button>("Card1").interactable);
+        Assert.Equal(0, raised);
+
+        for (int card = 2; card < 8; card += 2) Do($"call Card{card} Card.OnCardClicked", $"call Card{card + 1} Card.OnCardClicked", "wait 1.1");
         Assert.Equal(1, raised);
     }
 
@@ -98,7 +105,7 @@ public class Part001Tests
         Do("press Card2", "press Card4", "wait 1.1");
         Assert.False(FaceUp("Card2") || FaceUp("Card4"));
         Assert.True(Get<Button>("Card2").interactable);
-        Assert.Equal(1, raised);
+        Assert.Equal(0, raised);
     }
 
     [Fact]
@@ -154,12 +161,12 @@ public class Part001Tests
         GameObject effect = Obj("Effect(Clone)");
         Assert.NotNull(effect);
         Assert.InRange(Obj("Boss").transform.position.x - effect.transform.position.x, -0.2f, 0.2f);
-        Do("wait 0.4");
-        Assert.False(button.interactable);
-        Do("wait 0.1");
-        Assert.True(button.interactable);
-        Do("wait 0.5");
+        Do("wait 1");
         Assert.Null(Obj("Effect(Clone)"));
+        Assert.False(button.interactable);
+        Do("wait 0.15");
+        Assert.True(button.interactable);
+        Assert.InRange(Sample(30, () => Obj("Boss").transform.position.y).Average(), 3.2f, 4.2f);
     }
 
     [Fact]
@@ -200,14 +207,15 @@ public class Part001Tests
     }
 
     [Fact]
-    public void PlayerHealthIgnoresDamageWhileABuffControllerIsOn()
+    public void PlayerHealthFallsWithDamageButNotWhileInvincible()
     {
-        Fight();
+        Fight("call Player PlayerHealth.TakeDamage 10");
         Slider slider = Get<Slider>("PlayerHP");
-        slider.maxValue = 100;
-        slider.value = 100;
-        Do("call Player PlayerHealth.TakeDamage 10");
-        Assert.Equal(100f, slider.value);
+        Assert.Equal(90f, slider.value);
+        Do("call Player PlayerBuffController.GiveInvincible", "call Player PlayerHealth.TakeDamage 10");
+        Assert.Equal(90f, slider.value);
+        Do("wait 10.1", "call Player PlayerHealth.TakeDamage 10");
+        Assert.Equal(80f, slider.value);
     }
 
     [Fact]

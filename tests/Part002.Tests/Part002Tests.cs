@@ -76,7 +76,7 @@ public class Part002Tests
         PlayerMovement movement = Get<PlayerMovement>("Player");
         Assert.Equal(2f, movement.moveSpeed);
         Assert.False(movement.canAttack);
-        Assert.Equal(-4f, Position("Player").x);
+        Assert.Equal(2f, Get<Rigidbody2D>("Player").velocity.x);
         Assert.DoesNotContain("Player attacks!", Log);
 
         Do("wait 0.3", "call Player PlayerMovement.Attack");
@@ -273,6 +273,9 @@ public class Part002Tests
         Assert.Equal(new[] { "LoveMask" }, Shown(Masks));
         Assert.True(Active("CardRoot"));
         Assert.Contains("Game has been reset for the next round.", Log);
+        Do("call Boss MaskManager.SwitchMask Fear");
+        Assert.False(Active("CardRoot"));
+        Do("call Boss MaskManager.SwitchMask Love");
         for (int pair = 0; pair < 3; pair++) Do("press Card" + 2 * pair, "press Card" + (2 * pair + 1), "wait 1.1");
         Assert.True(Active("CardRoot"));
         Do("press Card6", "press Card7", "wait 1.1");
