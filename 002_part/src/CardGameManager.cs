@@ -71,9 +71,9 @@ public class CardGameManager : MonoBehaviour
     /// </summary>
     Vector3 GetCardPosition(int index)
     {
-        float x = (index / 4) * 2.0f;
-        float y = (index % 4) * 2.0f;
-        return new Vector3(y, x, 0);
+        float y = (index / 4) * 2.0f;
+        float x = (index % 4) * 2.0f;
+        return new Vector3(x, y, 0);
     }
 
     public bool CanFlip()

@@ -41,14 +41,13 @@ public class PlayerShoot : MonoBehaviour
 
     void Shoot()
     {
-        // Holds a world position; Bullet.SetDirection derives the direction from it.
-        Vector2 direction = bossShootPoint.position;
+        Vector2 targetPosition = bossShootPoint.position;
 
         GameObject bullet = Instantiate(bulletPrefab, firePoint.position, Quaternion.identity);
 
         Bullet bulletScript = bullet.GetComponent<Bullet>();
 
-        bulletScript.SetDirection(direction);
+        bulletScript.SetDirection(targetPosition);
     }
 
     void PlayShootSound()

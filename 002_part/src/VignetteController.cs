@@ -33,10 +33,10 @@ public class VignetteController : MonoBehaviour
         // make sure it's off at start
         vignette.intensity.value = 0f;
 
-        StartCoroutine(TestCycle());
+        StartCoroutine(FlashCycle());
     }
 
-    IEnumerator TestCycle()
+    IEnumerator FlashCycle()
     {
         while (true)
         {
