@@ -110,10 +110,8 @@ public class CardGameManager : MonoBehaviour
 
         if (manager != null && manager.cardGameManager.CanFlip())
         {
-            MaskManager maskManager = FindObjectOfType<MaskManager>();
-
             // Fires only once every card, hidden ones too, is matched.
-            if (maskManager != null && Array.TrueForAll(GetComponentsInChildren<Card>(true), c => c.IsMatched()))
+            if (Array.TrueForAll(GetComponentsInChildren<Card>(true), c => c.IsMatched()))
             {
                 Debug.Log("全部匹配成功，准备切换带刀面具");
 
